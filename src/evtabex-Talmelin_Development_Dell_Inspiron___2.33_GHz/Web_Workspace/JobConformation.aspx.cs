@@ -180,6 +180,8 @@ public class JobConformation : System.Web.UI.Page
         {
             Response.Redirect("ErrorPage/Error.aspx?ErrorPage=YourNotLogIn");
         }
+        lbluid.Text = Session["uid"].ToString();
+        lblpass.Text = Session["pass"].ToString();
     }
     #endregion
     #region "FileUploadEvent"

@@ -1,0 +1,1 @@
+<%@ Page Language="C#" Src="JobConformation.aspx.cs" Inherits="JobConformation" %>

@@ -1,0 +1,2 @@
+<%@ Control Language="C#" %>
+<div id="footer">Job Portal</div>
