@@ -42,23 +42,11 @@ def login_ack():
 
 def read_value(data, pos):
     kind = data[pos]
-    if kind in (0xA7, 0xE7):  # BIGVARCHAR, NVARCHAR: max length, collation, then the value
-        maxlen, = struct.unpack_from("<H", data, pos + 1)
-        pos += 8
-        if maxlen == 0xFFFF:  # PLP: total length, then chunks up to an empty one
-            total, = struct.unpack_from("<Q", data, pos)
-            pos, raw = pos + 8, b""
-            while total != 0xFFFFFFFFFFFFFFFF:
-                n, = struct.unpack_from("<I", data, pos)
-                raw, pos = raw + data[pos + 4:pos + 4 + n], pos + 4 + n
-                if not n:
-                    break
-            else:
-                raw = None
-        else:
-            n, = struct.unpack_from("<H", data, pos)
-            raw, pos = (None if n == 0xFFFF else data[pos + 2:pos + 2 + n]), pos + 2 + (0 if n == 0xFFFF else n)
-        return None if raw is None else raw.decode("cp1252" if kind == 0xA7 else "utf-16-le"), pos
+    if kind in (0xA7, 0xE7):  # BIGVARCHAR, NVARCHAR: max length, collation, then the value's length
+        n, = struct.unpack_from("<H", data, pos + 8)
+        if n == 0xFFFF:
+            return None, pos + 10
+        return data[pos + 10:pos + 10 + n].decode("cp1252" if kind == 0xA7 else "utf-16-le"), pos + 10 + n
     n = data[pos + 2]  # INTN, DATETIMN: type length, then value length
     raw, pos = data[pos + 3:pos + 3 + n], pos + 3 + n
     if not n:
@@ -113,7 +101,6 @@ def execute(db, sql, params):
     if not cursor.description:
         return done(0xFE, 0x10, cursor.rowcount)
     kinds = [next((type(row[i]) for row in rows if row[i] is not None), str) for i in range(len(cursor.description))]
-    kinds = [kind if kind in TYPE_INFO else str for kind in kinds]
     out = b"\x81" + struct.pack("<H", len(kinds))
     for column, kind in zip(cursor.description, kinds):
         out += struct.pack("<IH", 0, 1) + TYPE_INFO[kind] + b_varchar(column[0])
@@ -124,7 +111,7 @@ def execute(db, sql, params):
 
 class Connection(socketserver.StreamRequestHandler):
     def receive(self):
-        kind, data = None, b""
+        data = b""
         while True:
             head = self.rfile.read(8)
             if len(head) < 8:
