@@ -14,13 +14,19 @@ public partial class JobConformation : System.Web.UI.Page
     protected void Page_Load(object sender, EventArgs e)
     {
         Label1.Text = "Registration Successfull";
-        lbluid.Text = Session["uid"].ToString();
-        lblpass.Text = Session["pass"].ToString();
+        lbluid.Text = Convert.ToString(Session["uid"]);
+        lblpass.Text = Convert.ToString(Session["pass"]);
     }
     protected void ImageButton2_Click(object sender, ImageClickEventArgs e)
     {
         if (FileUpload1.PostedFile.FileName != "")
         {
+            String extension = System.IO.Path.GetExtension(FileUpload1.FileName).ToLower();
+            if (extension != ".pdf" && extension != ".doc")
+            {
+                Label1.Text = "Please Upload Your CV As A .pdf Or .doc File";
+                return;
+            }
             try
             {
                 String sqlConn = NORROZA.GlobalConnection.common();
@@ -75,6 +81,11 @@ public partial class JobConformation : System.Web.UI.Page
                 catch (Exception e3)
                 {
                     Label1.Text=e3.Message.ToString();
+                }
+                finally
+                {
+                    Conn.Close();
+                    Conn.Dispose();
                 }
             }
             catch (Exception e2)

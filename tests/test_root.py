@@ -35,9 +35,17 @@ def test_cv_upload_is_saved_and_recorded_once(browser, db):
     assert not os.path.exists(os.path.join(CV, "JS0001other.pdf"))
 
 
-def test_upload_without_file_asks_for_one(browser):
+def test_confirmation_without_session_still_opens(browser):
+    assert browser.open("/JobConformation.aspx").status_code == 200
+
+
+@pytest.mark.parametrize("name, message", [("", "Please Click On The Browse Button Then Upload"),
+                                           ("cv.aspx", "Please Upload Your CV As A .pdf Or .doc File")],
+                         ids=["no file", "other type"])
+def test_upload_refused(browser, name, message):
     register(browser, "JS0001", "secret")
-    assert "Please Click On The Browse Button Then Upload" in browser.click("ImageButton2").text
+    assert message in browser.click("ImageButton2", {"FileUpload1": (name, b"cv", "text/plain")}).text
+    assert not os.path.exists(os.path.join(CV, "JS0001" + name))
 
 
 def test_go_to_account_signs_in(browser, db):
