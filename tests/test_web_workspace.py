@@ -30,7 +30,7 @@ def test_page_shows_header_footer_id_and_password(browser):
     assert '<span id="lblpass" class="red_text" style="font-weight:normal;">secret</span>' in page.text
 
 
-@pytest.mark.parametrize("name", ["resume.pdf", "resume.doc"])
+@pytest.mark.parametrize("name", ["resume.pdf", "resume.doc", "RESUME.PDF"])
 def test_resume_upload_is_saved(browser, name):
     page = upload(browser, name, b"resume")
     assert page.headers["Location"].endswith("/Web_Workspace/jobconformationthanks.aspx")
@@ -38,20 +38,22 @@ def test_resume_upload_is_saved(browser, name):
         assert f.read() == b"resume"
 
 
-@pytest.mark.parametrize("name, size, error", [("big.pdf", 3 * 1024 * 1024, "upload"), ("", 0, "Nofile")])
+@pytest.mark.parametrize("name, size, error", [("big.pdf", 3 * 1024 * 1024, "upload"), ("resume.txt", 6, "upload"),
+                                                   ("", 0, "Nofile")])
 def test_resume_upload_refused(browser, name, size, error):
     page = upload(browser, name, b"x" * size)
     assert page.headers["Location"].endswith("/Web_Workspace/ErrorPage/Error.aspx?ErrorPage=" + error)
     assert not os.path.exists(os.path.join(UPLOADS, browser.cookies["ASP.NET_SessionId"] + name))
 
 
-def test_resume_of_other_type_is_ignored(browser):
-    page = upload(browser, "resume.txt", b"resume")
-    assert page.status_code == 200
-    assert not os.path.exists(os.path.join(UPLOADS, browser.cookies["ASP.NET_SessionId"] + "resume.txt"))
-
-
 def test_view_resume_goes_to_thanks_page(browser):
     register(browser)
     page = browser.click("ImageButton")
     assert page.headers["Location"].endswith("/Web_Workspace/jobconformationthanks.aspx")
+
+
+def test_view_resume_after_session_ends_goes_to_error_page(browser):
+    register(browser)
+    browser.cookies.clear()
+    page = browser.click("ImageButton")
+    assert page.headers["Location"].endswith("/Web_Workspace/ErrorPage/Error.aspx?ErrorPage=nouid")

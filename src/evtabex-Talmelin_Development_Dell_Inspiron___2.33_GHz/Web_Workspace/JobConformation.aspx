@@ -1,1 +1,1 @@
-<%@ Page Language="C#" Src="JobConformation.aspx.cs" Inherits="JobConformation" %>
+<%@ Page Language="C#" Src="JobConformation.aspx.cs" Inherits="Web_Workspace_JobConformation" %>

@@ -5,7 +5,7 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Net.Mail;
-public class JobConformation : System.Web.UI.Page
+public class Web_Workspace_JobConformation : System.Web.UI.Page
 {
     #region "Controls"
     protected HtmlForm Form1;
@@ -180,8 +180,8 @@ public class JobConformation : System.Web.UI.Page
         {
             Response.Redirect("ErrorPage/Error.aspx?ErrorPage=YourNotLogIn");
         }
-        lbluid.Text = Session["uid"].ToString();
-        lblpass.Text = Session["pass"].ToString();
+        lbluid.Text = Convert.ToString(Session["uid"]);
+        lblpass.Text = Convert.ToString(Session["pass"]);
     }
     #endregion
     #region "FileUploadEvent"
@@ -189,17 +189,15 @@ public class JobConformation : System.Web.UI.Page
     {
         if (FileUpload1.HasFile)
         {
-            if (FileUpload1.FileName.EndsWith(".pdf"))
+            if (FileUpload1.FileName.ToLower().EndsWith(".pdf"))
             {
                 if (FileUpload1.PostedFile.ContentLength < 2097152)
                 {
                     string path = "jobfileupload/" + Session.SessionID + FileUpload1.FileName;
                     FileUpload1.PostedFile.SaveAs(Server.MapPath(path));
-                    Application.Lock();
-                    Application["Resume"] = FileUpload1.PostedFile.FileName.ToString();
+                    Session["Resume"] = FileUpload1.PostedFile.FileName.ToString();
 
-                    Application["Path"] = "http://www.jobportal.example/resumeupload/" + Session.SessionID + FileUpload1.FileName;                    
-                    Application.UnLock();
+                    Session["Path"] = "http://www.jobportal.example/resumeupload/" + Session.SessionID + FileUpload1.FileName;                    
                     Response.Redirect("jobconformationthanks.aspx");
                 }
                 else
@@ -207,16 +205,14 @@ public class JobConformation : System.Web.UI.Page
                     Response.Redirect("ErrorPage/Error.aspx?ErrorPage=upload");
                 }
             }
-            else if (FileUpload1.FileName.EndsWith(".doc"))
+            else if (FileUpload1.FileName.ToLower().EndsWith(".doc"))
             {
                 if (FileUpload1.PostedFile.ContentLength < 2097152)
                 {
                     string path = "jobfileupload/" + Session.SessionID + FileUpload1.FileName;
                     FileUpload1.PostedFile.SaveAs(Server.MapPath(path));
-                    Application.Lock();
-                    Application["Resume"] = FileUpload1.PostedFile.FileName.ToString();
-                    Application["Path"] = "http://www.jobportal.example/resumeupload/" + Session.SessionID + FileUpload1.FileName;
-                    Application.UnLock();
+                    Session["Resume"] = FileUpload1.PostedFile.FileName.ToString();
+                    Session["Path"] = "http://www.jobportal.example/resumeupload/" + Session.SessionID + FileUpload1.FileName;
                     Response.Redirect("jobconformationthanks.aspx");
                 }
                 else
@@ -225,7 +221,10 @@ public class JobConformation : System.Web.UI.Page
                 }
 
             }
-            
+            else
+            {
+                Response.Redirect("ErrorPage/Error.aspx?ErrorPage=upload");
+            }
         }
         else
         {
@@ -240,15 +239,10 @@ public class JobConformation : System.Web.UI.Page
         {
 
 
-            Application.Lock();
-
-            Application["UID"] = lbluid.Text;
-            Application["password"] = lblpass.Text;
             Session["UID"] = lbluid.Text;
             Session["password"] = lblpass.Text;
-            Response.Write(Application["UID"]);
+            Response.Write(Session["UID"]);
 
-            Application.UnLock();
             Response.Redirect("jobconformationthanks.aspx");
         }
         else

@@ -5,7 +5,7 @@
         switch (Request.QueryString["ErrorPage"])
         {
             case "YourNotLogIn": return "You are not logged in.";
-            case "upload": return "Your resume must be smaller than 2 MB.";
+            case "upload": return "Your resume must be a .pdf or .doc file smaller than 2 MB.";
             case "Nofile": return "Please choose a resume to upload.";
             case "nouid": return "Your ID and password are missing.";
         }
