@@ -2,8 +2,7 @@ import os
 
 import pytest
 
-UPLOADS = os.path.join(os.path.dirname(__file__), "..", "src", "evtabex-Talmelin_Development_Dell_Inspiron___2.33_GHz",
-                       "Web_Workspace", "jobfileupload")
+UPLOADS = os.path.join(os.path.dirname(__file__), "..", "src", "Web_Workspace", "jobfileupload")
 
 
 def register(browser):
