@@ -111,14 +111,14 @@ public partial class JobConformation : System.Web.UI.Page
             try
             {
                 Conn.Open();
-                String sql1 = lbluid.Text.Substring(0,2);
+                String idPrefix = lbluid.Text.Substring(0,2);
                 String sql = "select * from JobLogin where ID=@ID";
                 String sqllogin = "select TotalLogin from JobLogin where ID=@ID";
                 String sqllast = "select LastLoginTime from JobLogin where ID=@ID";
                 SqlCommand cmd = new SqlCommand(sql, Conn);
                 cmd.Parameters.AddWithValue("@ID", lbluid.Text);
                 SqlDataReader sqldr = cmd.ExecuteReader(CommandBehavior.CloseConnection);
-                if (sql1 == "JS" && sqldr.Read() && sqldr["Activated"].ToString() == "1" && sqldr["Locked"].ToString() == "0" && sqldr["ID"].ToString()== lbluid.Text.Trim()  && sqldr["Password"].ToString()== lblpass.Text.Trim())
+                if (idPrefix == "JS" && sqldr.Read() && sqldr["Activated"].ToString() == "1" && sqldr["Locked"].ToString() == "0" && sqldr["ID"].ToString()== lbluid.Text.Trim()  && sqldr["Password"].ToString()== lblpass.Text.Trim())
                 {
                     Session["Payable"] = sqldr["PayableUser"];
 
