@@ -43,7 +43,7 @@ public partial class JobConformation : System.Web.UI.Page
                         String CandidateCV = "";
                         if (FileUpload1.HasFile)
                         {
-                            String uploadedfilename = FileUpload1.FileName.ToString();
+                            String uploadedfilename = FileUpload1.FileName;
                             String fileName = Server.MapPath("CV\\") + lbluid.Text;
                             fileName += uploadedfilename;
                             FileUpload1.SaveAs(fileName);
@@ -80,7 +80,7 @@ public partial class JobConformation : System.Web.UI.Page
                 }
                 catch (Exception e3)
                 {
-                    Label1.Text=e3.Message.ToString();
+                    Label1.Text=e3.Message;
                 }
                 finally
                 {
@@ -153,7 +153,7 @@ public partial class JobConformation : System.Web.UI.Page
 
                     catch (Exception e2)
                     {
-                        Response.Write(e2.Message.ToString());
+                        Response.Write(e2.Message);
                     }
                     finally
                     {
@@ -167,7 +167,7 @@ public partial class JobConformation : System.Web.UI.Page
             }
             catch (Exception e1)
             {
-                Response.Write(e1.Message.ToString());
+                Response.Write(e1.Message);
             }
             finally
             {

@@ -195,7 +195,7 @@ public class Web_Workspace_JobConformation : System.Web.UI.Page
                 {
                     string path = "jobfileupload/" + Session.SessionID + FileUpload1.FileName;
                     FileUpload1.PostedFile.SaveAs(Server.MapPath(path));
-                    Session["Resume"] = FileUpload1.PostedFile.FileName.ToString();
+                    Session["Resume"] = FileUpload1.PostedFile.FileName;
 
                     Session["Path"] = "http://www.jobportal.example/resumeupload/" + Session.SessionID + FileUpload1.FileName;                    
                     Response.Redirect("jobconformationthanks.aspx");
@@ -211,7 +211,7 @@ public class Web_Workspace_JobConformation : System.Web.UI.Page
                 {
                     string path = "jobfileupload/" + Session.SessionID + FileUpload1.FileName;
                     FileUpload1.PostedFile.SaveAs(Server.MapPath(path));
-                    Session["Resume"] = FileUpload1.PostedFile.FileName.ToString();
+                    Session["Resume"] = FileUpload1.PostedFile.FileName;
                     Session["Path"] = "http://www.jobportal.example/resumeupload/" + Session.SessionID + FileUpload1.FileName;
                     Response.Redirect("jobconformationthanks.aspx");
                 }
